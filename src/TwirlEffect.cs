@@ -1,0 +1,17 @@
+using UnityEngine;
+[ExecuteInEditMode]
+[AddComponentMenu("Image Effects/Displacement/Twirl")]
+public class TwirlEffect : ImageEffectBase {
+	/// <summary>
+	/// Passed to RenderDistortion every frame, so Inspector edits apply live, including in edit
+	/// mode.
+	/// </summary>
+	public Vector2 radius = new Vector2(0.3F,0.3F);
+	public float angle = 50;
+	public Vector2 center = new Vector2(0.5F,0.5F);
+	
+	// Called by camera to apply image effect
+	void OnRenderImage (RenderTexture source, RenderTexture destination) {
+		ImageEffects.RenderDistortion (material, source, destination, angle, center, radius);
+	}
+}
