@@ -9,6 +9,7 @@ using Xunit;
 // Plays the example host as a player would: typed commands at the points the cameras show.
 static class Play {
 	static StringWriter log;
+	static BallControl thrown;
 	public static string Log => log.ToString ();
 
 	public static void Start (params (string key, int value)[] saved) {
@@ -18,6 +19,7 @@ static class Play {
 			PlayerPrefs.SetInt (key, value);
 		GameController.ForceBallCount = 0;
 		DontDestroy.isExits = false;
+		thrown = null;
 		Host.Start ();
 	}
 	public static void Do (params string[] commands) {
@@ -38,13 +40,31 @@ static class Play {
 	// The newest ball: a thrown one stays a second beside its copy.
 	public static BallControl Ball => UnityEngine.Object.FindObjectsOfType<BallControl> ().Last ();
 	public static GameObject[] Cans => GameObject.FindGameObjectsWithTag ("Can");
+	public static void WaitFor (Func<bool> done) {
+		for (int i = 0; i < 300 && !done (); i++)
+			Wait (1 / 60f);
+	}
+	// Throws at the leftmost can that still stands (or a preferred one) until done, or the balls run out.
+	public static void PlayUntil (Func<bool> done, string prefer = null) {
+		for (int i = 0; i < 30 && !done () && !GameController.GameEnded; i++) {
+			var standing = Cans.Where (c => c.GetComponent<Renderer> ().enabled && c.transform.position.y > 5 && c.GetComponent<Rigidbody> ().velocity.magnitude == 0)
+				.OrderBy (c => c.name != prefer).ThenBy (c => c.transform.position.x).FirstOrDefault ();
+			if (standing == null)
+				Wait (0.5f);
+			else {
+				Throw (standing);
+				Wait (1.5f);
+			}
+		}
+	}
 
 	// From the menu into a round: casualMode, or a level (the level-mode lock opens with a saved best score).
 	public static void Enter (string scene) {
 		ToMode (scene == "casualMode" ? scene : "l-e-v-e-l-Mode", ("BestScore", 1));
 		if (scene != "casualMode")
 			Click (scene);
-		Wait (2);
+		WaitFor (() => Application.loadedLevelName == scene);
+		Wait (0.05f);
 	}
 	public static void ToMode (string mode, params (string, int)[] saved) {
 		Start (saved);
@@ -54,10 +74,11 @@ static class Play {
 		Click (mode);
 		Wait (0.5f);
 	}
-	// Waits until the ball may be thrown, then swipes from it to the target.
+	// Waits until a new ball may be thrown, then swipes from it to the target.
 	public static void Throw (GameObject target) {
-		for (int i = 0; i < 300 && !Ball.enabled; i++)
+		for (int i = 0; i < 300 && (Ball == thrown || !Ball.enabled); i++)
 			Wait (0.05f);
+		thrown = Ball;
 		var from = ScreenPoint (Ball.gameObject);
 		var to = ScreenPoint (target);
 		Do ($"swipe {from.x} {from.y} {to.x} {to.y}");
