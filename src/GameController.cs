@@ -186,9 +186,10 @@ public class GameController : MonoBehaviour {
 		}
 
 		// showBallVelocity acts as a one-shot trigger: it is cleared here right after the message
-		// is shown. If the message object is null the flag stays set.
+		// is shown. If the message object is null, or an added-ball message waits to be shown (it
+		// would be overwritten), the flag stays set.
 		if (lastShowBallVelocity != showBallVelocity) {
-			if (messageDisplayerObject != null) {
+			if (messageDisplayerObject != null && !showAddedBall) {
 				// Velocity is scaled by 100 and rounded, e.g. 0.42 is shown as 42.
 				messageDisplayer.message = "Speed <color=red>:</color> " + Mathf.RoundToInt (BallControl.ballVelocity * 100) + " Kmph";
 				messageDisplayerObject.SetActive (true);

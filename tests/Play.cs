@@ -40,8 +40,8 @@ static class Play {
 	// The newest ball: a thrown one stays a second beside its copy.
 	public static BallControl Ball => UnityEngine.Object.FindObjectsOfType<BallControl> ().Last ();
 	public static GameObject[] Cans => GameObject.FindGameObjectsWithTag ("Can");
-	public static void WaitFor (Func<bool> done) {
-		for (int i = 0; i < 300 && !done (); i++)
+	public static void WaitFor (Func<bool> done, float seconds = 5) {
+		for (int i = 0; i < seconds * 60 && !done (); i++)
 			Wait (1 / 60f);
 	}
 	// Throws at the leftmost can that still stands (or a preferred one) until done, or the balls run out.
@@ -53,7 +53,7 @@ static class Play {
 				Wait (0.5f);
 			else {
 				Throw (standing);
-				Wait (1.5f);
+				WaitFor (done, 1.5f);
 			}
 		}
 	}

@@ -47,7 +47,7 @@ public class ThrowTests {
 		Wait (0.1f);
 		Assert.Equal ("Speed <color=red>:</color> " + Mathf.RoundToInt (BallControl.ballVelocity * 100) + " Kmph", messageDisplayer.message);
 		Wait (3);
-		Assert.Empty (Object.FindObjectsOfType<Transform> ().Where (t => t.name.StartsWith ("hitEffect")));
+		Assert.DoesNotContain (Object.FindObjectsOfType<Transform> (), t => t.name.StartsWith ("hitEffect"));
 		Assert.False (can);
 		Assert.InRange (ScoreDisplayer.pointsGainedCount, 1, 2);
 		Assert.Equal (3 - GameController.OnScreenCansCount, ScoreDisplayer.pointsGainedCount);
