@@ -54,7 +54,9 @@ public class CasualTests {
 				Assert.NotEqual (eye, Camera.main.transform.position);
 				Assert.True (can.transform.localScale.x > 1);
 				var at = can.transform.localPosition;
+				var around = Cans;
 				Wait (1);
+				Assert.Contains (around, c => c.GetComponent<AudioSource> ().isPlaying);
 				Assert.Equal (at, can.transform.localPosition);
 				WaitFor (() => !can.transform.localPosition.Equals (at), 1);
 				Assert.NotEqual (at, can.transform.localPosition);

@@ -44,7 +44,7 @@ public class MenuTests {
 		ToMode ("l-e-v-e-l-Mode", ("level1", 2), ("level2", -1), ("BestScore", 3));
 		Assert.Equal (new Vector3 (10, 1, -10), CameraAt);
 		Assert.Empty (Object.FindObjectsOfType<levelModeLock> ());
-		Transform Part (string level, string part) => GameObject.Find (level).transform.Cast<Transform> ().Single (t => t.name == part);
+		Transform Part (string level, string part) => GameObject.Find (level).GetComponentsInChildren<Transform> ().Single (t => t.name == part);
 		Assert.Equal ("two stars", Part ("level1", "stars").GetComponent<Renderer> ().material.mainTexture.name);
 		Assert.False (Part ("level1", "lock").gameObject.activeSelf);
 		Assert.Equal ("no star", Part ("level2", "stars").GetComponent<Renderer> ().material.mainTexture.name);

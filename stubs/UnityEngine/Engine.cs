@@ -258,7 +258,6 @@ namespace UnityEngine {
 		public static Vector3 mousePosition;
 		public static int touchCount;
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode> (), down = new HashSet<KeyCode> (), up = new HashSet<KeyCode> ();
-		public static bool GetKey (KeyCode key) => held.Contains (key);
 		public static bool GetKeyDown (KeyCode key) => down.Contains (key);
 		public static bool GetKeyUp (KeyCode key) => up.Contains (key);
 		public static void Press (KeyCode key) { if (held.Add (key)) down.Add (key); }

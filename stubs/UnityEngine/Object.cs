@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (written for this project, not the engine's code): objects, components,
 // behaviours and the messages the engine sends to them by name.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -101,7 +100,7 @@ namespace UnityEngine {
 		public void SendMessage (string method, SendMessageOptions options) => gameObject.SendMessage (method, options);
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform> ();
 		public Vector3 localPosition;
@@ -122,9 +121,6 @@ namespace UnityEngine {
 			set => localPosition = parentTransform == null ? value : value - parentTransform.position;
 		}
 		public Vector3 forward => rotation * Vector3.forward;
-		public int childCount => children.Count;
-		public Transform GetChild (int index) => children[index];
-		public IEnumerator GetEnumerator () => children.ToList ().GetEnumerator ();
 		public void Translate (float x, float y, float z) => position += rotation * new Vector3 (x, y, z);
 		public void Rotate (float x, float y, float z) => rotation = rotation * Quaternion.Euler (x, y, z);
 	}
@@ -143,18 +139,15 @@ namespace UnityEngine {
 		}
 	}
 
-	public class YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction {
+	public class WaitForSeconds {
 		internal readonly float seconds;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
-	public class Coroutine : YieldInstruction { }
 
 	public class MonoBehaviour : Behaviour {
 		internal bool started;
 		public void Invoke (string method, float time) => Engine.After (time, this, () => Engine.Send (this, method));
-		public Coroutine StartCoroutine (string method) { Engine.Send (this, method); return new Coroutine (); }
-		public Coroutine StartCoroutine (IEnumerator routine) { Engine.Run (this, routine); return new Coroutine (); }
+		public void StartCoroutine (string method) => Engine.Send (this, method);
 	}
 
 	[AttributeUsage (AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }

@@ -21,7 +21,7 @@ namespace UnityEngine {
 		public Vector3 size = Vector3.one;
 	}
 
-	public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+	public enum RigidbodyConstraints { None = 0, FreezePosition = 14 }
 
 	public class Rigidbody : Component {
 		public float mass = 1;
