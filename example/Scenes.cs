@@ -44,10 +44,10 @@ public static class Scenes {
 		var modes = Make ("modeSelection", -10, 15, render: false).AddComponent<ModeTween> ();
 		modes.casualObj = Button ("casualMode", -10, 17);
 		modes.levelObj = Button ("l-e-v-e-l-Mode", -10, 14.5f);
-		foreach (var mode in new[] { modes.casualObj, modes.levelObj })
+		foreach (var mode in new[] { modes.casualObj, modes.levelObj }) {
 			mode.transform.localScale = new Vector3 (-2.5f, -2.5f, 0.01f);
-		foreach (var box in new[] { modes.casualObj, modes.levelObj }.Select (m => m.GetComponent<BoxCollider> ()))
-			box.size = new Vector3 (0.5f, 0.25f, 10);
+			mode.GetComponent<BoxCollider> ().size = new Vector3 (0.5f, 0.25f, 10);
+		}
 		Make ("lock", -10, 14.5f, -0.5f, box: new Vector3 (1.6f, 0.8f, 0.2f)).AddComponent<levelModeLock> ();
 		Button ("BackToMainMenu", -10, 12);
 
