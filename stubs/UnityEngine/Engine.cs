@@ -163,7 +163,7 @@ namespace UnityEngine {
 			var gone = (obj as GameObject)?.Subtree ().ToList ();
 			foreach (var g in gone ?? new List<GameObject> ()) {
 				objects.Remove (g);
-				routines.RemoveAll (r => r.owner.gameObject == g);
+				StopRoutines (g);
 				foreach (var part in g.components)
 					part.destroyed = true;
 				g.destroyed = true;

@@ -89,14 +89,12 @@ namespace UnityEngine {
 						body.velocity += gravity * Time.deltaTime;
 					body.transform.position += body.velocity * Time.deltaTime;
 				}
-			var colliders = Colliders ();
+			var colliders = Colliders ().Select (c => (c, body: c.GetComponent<Rigidbody> (), box: c.Box)).ToList ();
 			var now = new HashSet<(Collider, Collider)> ();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++) {
-					Collider a = colliders[i], b = colliders[j];
-					Rigidbody ra = a.GetComponent<Rigidbody> (), rb = b.GetComponent<Rigidbody> ();
-					var (amin, amax) = a.Box;
-					var (bmin, bmax) = b.Box;
+					var (a, ra, (amin, amax)) = colliders[i];
+					var (b, rb, (bmin, bmax)) = colliders[j];
 					if (ra == null && rb == null || amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z)
 						continue;
 					now.Add ((a, b));
