@@ -164,8 +164,9 @@ public class UIControl : MonoBehaviour {
 			displaystars.ShowStars(0);
 			LevelRankStatus.text="No Star";
 			Invoke("punchLevelRankStatus",0.6f);
-			// -1 marks a failed level; the menu clamps it to 0, which keeps the level locked.
-			PlayerPrefs.SetInt(Application.loadedLevelName,-1);
+			// -1 marks a failed level unless a better result is saved; the menu clamps it to 0, which
+			// keeps the level locked.
+			PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(PlayerPrefs.GetInt(Application.loadedLevelName,-1),-1));
 		}else{
 
             switch(ballUsed)
@@ -174,20 +175,20 @@ public class UIControl : MonoBehaviour {
 				    displaystars.ShowStars(3);
 				    LevelRankStatus.text="Excellent";
 				    Invoke("punchLevelRankStatus",1.6f);
-				    PlayerPrefs.SetInt(Application.loadedLevelName,3);
+				    PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(PlayerPrefs.GetInt(Application.loadedLevelName,0),3));
 				    break;
 			    case 2:
 				    displaystars.ShowStars(2);
 				    LevelRankStatus.text="Good";
 				    Invoke("punchLevelRankStatus",1.2f);
-				    PlayerPrefs.SetInt(Application.loadedLevelName,2);
+				    PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(PlayerPrefs.GetInt(Application.loadedLevelName,0),2));
 				    break;
 			    case 3:
 			    case 4:
 				    displaystars.ShowStars(1);
 				    LevelRankStatus.text="Nice";
 				    Invoke("punchLevelRankStatus",0.6f);
-				    PlayerPrefs.SetInt(Application.loadedLevelName,1);
+				    PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(PlayerPrefs.GetInt(Application.loadedLevelName,0),1));
 				    break;
 			}
 		}

@@ -110,6 +110,7 @@ public bool isForceBall =false;
 			// not retrigger it every contact.
 			if (Time.timeSinceLevelLoad - lastPlayedTime > 1f) {
 				GetComponent<AudioSource> ().clip = wallHit;
+				GetComponent<AudioSource> ().loop = false;
 				GetComponent<AudioSource> ().Play ();
 				lastPlayedTime = Time.timeSinceLevelLoad;
 			}

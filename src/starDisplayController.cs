@@ -12,7 +12,9 @@ public class starDisplayController : MonoBehaviour {
 	void OnEnable () {
 		int index=0;
 		foreach (GameObject starObj in starObjs) {
-			originalScale[index]=starObj.transform.localScale;
+			// A star still at zero from an earlier enable keeps the scale cached before.
+			if(starObj.transform.localScale!=Vector3.zero)
+				originalScale[index]=starObj.transform.localScale;
 			index++;
 
 			//--- really star is scaled down here every time when enabled

@@ -38,6 +38,11 @@ public class RoundTests {
 		Assert.All (Ui.displaystars.starObjs, s => Assert.Equal (Vector3.one, s.transform.localScale));
 		Assert.True (Ui.nextButton.activeSelf);
 		Assert.Contains ("AdmobAdsSet", Log);
+		Click ("Restart", UiCam);
+		Wait (0.1f);
+		ThrowAtFloorUntilTheEnd ();
+		Assert.Equal ("No Star", Ui.LevelRankStatus.text);
+		Assert.Equal (3, PlayerPrefs.GetInt ("level2"));
 
 		Enter ("level1");
 		ThrowAtFloorUntilTheEnd ();

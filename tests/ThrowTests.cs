@@ -71,6 +71,17 @@ public class ThrowTests {
 		Assert.True (mover.Rotar.activeSelf);
 		var sound = mover.GetComponent<AudioSource> ();
 		Assert.True (sound.isPlaying && sound.loop && sound.clip == mover.forceSound);
+
+		// Thrown at the wall as the platform starts away from it, so its cans stay out of the flight.
+		Enter ("level2");
+		Do ("key F");
+		mover = Ball.GetComponent<ballMover> ();
+		sound = mover.GetComponent<AudioSource> ();
+		Wait (2);
+		WaitFor (() => GameObject.Find ("platfrom").transform.position.x < -10.99f);
+		Throw (GameObject.Find ("wall"));
+		WaitFor (() => sound.clip == mover.wallHit, 2);
+		Assert.True (sound.clip == mover.wallHit && !sound.loop);
 	}
 
 	[Fact]

@@ -18,6 +18,10 @@ namespace UnityEngine {
 		public static Vector3 operator * (Vector3 a, float d) => new Vector3 (a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator * (float d, Vector3 a) => a * d;
 		public static Vector3 operator / (Vector3 a, float d) => new Vector3 (a.x / d, a.y / d, a.z / d);
+		public static bool operator == (Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
+		public static bool operator != (Vector3 a, Vector3 b) => !(a == b);
+		public override bool Equals (object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
+		public override int GetHashCode () => (x, y, z).GetHashCode ();
 		public static Vector3 Cross (Vector3 a, Vector3 b) => new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) => a * (1 - t) + b * t;
 		public override string ToString () => $"({x:0.##}, {y:0.##}, {z:0.##})";
@@ -81,6 +85,7 @@ namespace UnityEngine {
 		public static int Clamp (int value, int min, int max) => Math.Clamp (value, min, max);
 		public static float Clamp (float value, float min, float max) => Math.Clamp (value, min, max);
 		public static int RoundToInt (float f) => (int)Math.Round (f);
+		public static int Max (int a, int b) => Math.Max (a, b);
 	}
 
 	public static class Random {
