@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -29,7 +28,6 @@ public class MainMenu : MonoBehaviour {
 	//--- stars showing //
 	public Texture[] starGroup;
 	//---
-	private static Dictionary<string,int> ck;
 
 	/// <summary>
 	/// Stars and locks for each level button are driven by the saved value under the parent's name.
