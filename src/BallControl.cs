@@ -87,8 +87,7 @@ public class BallControl : MonoBehaviour
 					hitedGameObject.GetComponent<Rigidbody> ().AddForce (transform.forward * ballVelocity * 4100 * 3);
 				}
 				StartCoroutine("slowTimeAndReset");
-				GameObject effected;
-				effected=(GameObject)Instantiate (effect [UnityEngine.Random.Range (0, effect.Length)], c.contacts [0].point, hitedGameObject.transform.rotation);
+				GameObject effected=Instantiate (effect [UnityEngine.Random.Range (0, effect.Length)], c.contacts [0].point, hitedGameObject.transform.rotation);
 				Destroy (effected,0.6f);
 				GameController.showBallVelocity=true;
 				
@@ -107,7 +106,7 @@ public class BallControl : MonoBehaviour
 				GameController.showAddedBall=true;
 				hitedGameObject.name="can";
 				hitedGameObject.GetComponent<Renderer>().material.mainTexture=normalCanTexture;
-				GameObject popText = (GameObject)Instantiate(xtraPopUp,c.contacts[0].point,Quaternion.identity);
+				GameObject popText = Instantiate(xtraPopUp,c.contacts[0].point,Quaternion.identity);
 				popText.transform.Translate(0,0,-1);
 				break;
 		case "canExplosive":
@@ -128,7 +127,7 @@ public class BallControl : MonoBehaviour
 				GameController.showAddedBall=true;
 				hitedGameObject.name="can";
 				hitedGameObject.GetComponent<Renderer>().material.mainTexture=normalCanTexture;
-				GameObject popText1 = (GameObject)Instantiate(forcePopUp,c.contacts[0].point,Quaternion.identity);
+				GameObject popText1 = Instantiate(forcePopUp,c.contacts[0].point,Quaternion.identity);
 				popText1.transform.Translate(0,0,-1);
 				break;
 		}

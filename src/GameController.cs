@@ -107,7 +107,7 @@ public class GameController : MonoBehaviour {
 				}
 
 				//--- spawning new Structure of Cans//
-				canGroup = Instantiate (canContainers [canContainerIndex]) as GameObject;
+				canGroup = Instantiate (canContainers [canContainerIndex]);
 
 				//--- Sound//
 				GetComponent<AudioSource> ().volume = 1f;

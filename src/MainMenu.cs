@@ -85,7 +85,7 @@ public class MainMenu : MonoBehaviour {
 			if(Physics.Raycast(ray,out hit,100f)){
 				Debug.DrawLine(ray.origin,hit.point);
 				//--- touch effect//
-				GameObject temp =Instantiate(effect,hit.point,Quaternion.identity) as GameObject;
+				GameObject temp =Instantiate(effect,hit.point,Quaternion.identity);
 				temp.transform.Translate(0,0,-4);
 				Destroy(temp,0.6f);
 				collidedName = hit.collider.name;
