@@ -128,7 +128,7 @@ public class UIControl : MonoBehaviour {
             }
             //--- sending points on text mesh //
             bestScoreTextMesh.text = string.Empty + bestScore;
-            currentScoreTextMesh.text = string.Empty + Mathf.RoundToInt(ScoreDisplayer.pointsGainedCount);
+            currentScoreTextMesh.text = string.Empty + ScoreDisplayer.pointsGainedCount;
             iTween.MoveTo(finalScoreCard, iTween.Hash("position", Vector3.zero, "ignoretimescale", true, "time", 1.2f, "easetype", iTween.EaseType.easeInOutBack, "delay", 0.5f));
         }
         else
