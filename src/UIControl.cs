@@ -166,7 +166,7 @@ public class UIControl : MonoBehaviour {
 			Invoke("punchLevelRankStatus",0.6f);
 			// -1 marks a failed level unless a better result is saved; the menu clamps it to 0, which
 			// keeps the level locked.
-			PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(PlayerPrefs.GetInt(Application.loadedLevelName,-1),-1));
+			saveBestRank(-1);
 		}else{
 
             switch(ballUsed)
@@ -175,23 +175,30 @@ public class UIControl : MonoBehaviour {
 				    displaystars.ShowStars(3);
 				    LevelRankStatus.text="Excellent";
 				    Invoke("punchLevelRankStatus",1.6f);
-				    PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(PlayerPrefs.GetInt(Application.loadedLevelName,0),3));
+				    saveBestRank(3);
 				    break;
 			    case 2:
 				    displaystars.ShowStars(2);
 				    LevelRankStatus.text="Good";
 				    Invoke("punchLevelRankStatus",1.2f);
-				    PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(PlayerPrefs.GetInt(Application.loadedLevelName,0),2));
+				    saveBestRank(2);
 				    break;
 			    case 3:
 			    case 4:
 				    displaystars.ShowStars(1);
 				    LevelRankStatus.text="Nice";
 				    Invoke("punchLevelRankStatus",0.6f);
-				    PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(PlayerPrefs.GetInt(Application.loadedLevelName,0),1));
+				    saveBestRank(1);
 				    break;
 			}
 		}
+	}
+
+	/// <summary>
+	/// Saves the level's rank under the scene name, keeping a better rank saved before.
+	/// </summary>
+	void saveBestRank (int rank) {
+		PlayerPrefs.SetInt(Application.loadedLevelName,Mathf.Max(PlayerPrefs.GetInt(Application.loadedLevelName,rank),rank));
 	}
 
 	void punchLevelRankStatus () {
